@@ -17,10 +17,12 @@ internal class Module
     /// <summary>
     /// PreserveSig hands back the raw C results, so failures show only as return values.
     /// </summary>
+    [global::System.Runtime.InteropServices.DllImport("msvcrt", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [global::System.Security.SuppressUnmanagedCodeSecurity]
     public unsafe static extern int strtol(sbyte* p0, sbyte** p1, int p2);
 
+    [global::System.Runtime.InteropServices.DllImport("msvcrt", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [global::System.Security.SuppressUnmanagedCodeSecurity]
     public unsafe static extern int fclose(_iobuf* p0);
@@ -28,18 +30,22 @@ internal class Module
     /// <summary>
     /// The offset is a 32-bit int, so positions past 2^31-1 cannot be reached.
     /// </summary>
+    [global::System.Runtime.InteropServices.DllImport("msvcrt", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [global::System.Security.SuppressUnmanagedCodeSecurity]
     public unsafe static extern int fseek(_iobuf* p0, int p1, int p2);
 
+    [global::System.Runtime.InteropServices.DllImport("msvcrt", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [global::System.Security.SuppressUnmanagedCodeSecurity]
     public unsafe static extern uint fwrite(void* p0, uint p1, uint p2, _iobuf* p3);
 
+    [global::System.Runtime.InteropServices.DllImport("msvcrt", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [global::System.Security.SuppressUnmanagedCodeSecurity]
     public unsafe static extern _iobuf* fopen(sbyte* p0, sbyte* p1);
 
+    [global::System.Runtime.InteropServices.DllImport("msvcrt", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [global::System.Security.SuppressUnmanagedCodeSecurity]
     public unsafe static extern int strcmp(sbyte* p0, sbyte* p1);
@@ -60,4 +66,5 @@ internal class Module
         *(sbyte*)((nint)w + 2) = (sbyte)(x >> 16);
         *(sbyte*)((nint)w + 3) = (sbyte)(x >> 24);
     }
+
 }
