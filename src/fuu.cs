@@ -67,4 +67,43 @@ internal class Module
         *(sbyte*)((nint)w + 3) = (sbyte)(x >> 24);
     }
 
+    /// <summary>
+    /// The C program's main: fuu FILE OFFSET VALUE writes VALUE as four little-endian bytes at byte
+    /// OFFSET of the existing FILE, in place. OFFSET and VALUE take strtol's base 0 forms. Returns 0
+    /// when the bytes are written, else 1; nothing is printed.
+    /// </summary>
+    public unsafe static int main(int argc, sbyte** argv)
+    {
+        if (argc != 4)
+            return 1;
+        sbyte nul = 0;
+        sbyte* end;
+        int offset = strtol(argv[2], &end, 0);
+        if (end == argv[2] || strcmp(end, &nul) != 0 || offset < 0)
+            return 1;
+        int value = strtol(argv[3], &end, 0);
+        if (end == argv[3] || strcmp(end, &nul) != 0)
+            return 1;
+        sbyte* mode = stackalloc sbyte[] { (sbyte)'r', (sbyte)'+', (sbyte)'b', 0 };
+        _iobuf* f = fopen(argv[1], mode);
+        if (f == null)
+            return 1;
+        byte* w = stackalloc byte[4];
+        FixVal(w, value);
+        int result = fseek(f, offset, 0) != 0 || fwrite(w, 1, 4, f) < 4 ? 1 : 0;
+        return fclose(f) != 0 ? 1 : result;
+    }
+
+    /// <summary>
+    /// Stands in for _mainCRTStartup: hands main a null-terminated argv of C strings, "fuu" first.
+    /// </summary>
+    public unsafe static int Main(string[] args)
+    {
+        sbyte** argv = stackalloc sbyte*[args.Length + 2];
+        argv[0] = (sbyte*)global::System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi("fuu");
+        for (int i = 0; i < args.Length; i++)
+            argv[i + 1] = (sbyte*)global::System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(args[i]);
+        argv[args.Length + 1] = null;
+        return main(args.Length + 1, argv);
+    }
 }
