@@ -61,10 +61,10 @@ internal class Module
     /// </summary>
     public unsafe static void FixVal(byte* w, int x)
     {
-        *(sbyte*)w = (sbyte)x;
-        *(sbyte*)((nint)w + 1) = (sbyte)(x >> 8);
-        *(sbyte*)((nint)w + 2) = (sbyte)(x >> 16);
-        *(sbyte*)((nint)w + 3) = (sbyte)(x >> 24);
+        w[0] = (byte)x;
+        w[1] = (byte)(x >> 8);
+        w[2] = (byte)(x >> 16);
+        w[3] = (byte)(x >> 24);
     }
 
     /// <summary>
