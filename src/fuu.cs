@@ -20,12 +20,12 @@ internal class Module
     [global::System.Runtime.InteropServices.DllImport("msvcrt", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [global::System.Security.SuppressUnmanagedCodeSecurity]
-    public unsafe static extern int strtol(sbyte* p0, sbyte** p1, int p2);
+    public unsafe static extern int strtol(sbyte* str, sbyte** endptr, int radix);
 
     [global::System.Runtime.InteropServices.DllImport("msvcrt", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [global::System.Security.SuppressUnmanagedCodeSecurity]
-    public unsafe static extern int fclose(_iobuf* p0);
+    public unsafe static extern int fclose(_iobuf* stream);
 
     /// <summary>
     /// The offset is a 32-bit int, so positions past 2^31-1 cannot be reached.
@@ -33,22 +33,22 @@ internal class Module
     [global::System.Runtime.InteropServices.DllImport("msvcrt", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [global::System.Security.SuppressUnmanagedCodeSecurity]
-    public unsafe static extern int fseek(_iobuf* p0, int p1, int p2);
+    public unsafe static extern int fseek(_iobuf* stream, int offset, int origin);
 
     [global::System.Runtime.InteropServices.DllImport("msvcrt", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [global::System.Security.SuppressUnmanagedCodeSecurity]
-    public unsafe static extern uint fwrite(void* p0, uint p1, uint p2, _iobuf* p3);
+    public unsafe static extern uint fwrite(void* buffer, uint size, uint count, _iobuf* stream);
 
     [global::System.Runtime.InteropServices.DllImport("msvcrt", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [global::System.Security.SuppressUnmanagedCodeSecurity]
-    public unsafe static extern _iobuf* fopen(sbyte* p0, sbyte* p1);
+    public unsafe static extern _iobuf* fopen(sbyte* filename, sbyte* mode);
 
     [global::System.Runtime.InteropServices.DllImport("msvcrt", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [global::System.Security.SuppressUnmanagedCodeSecurity]
-    public unsafe static extern int strcmp(sbyte* p0, sbyte* p1);
+    public unsafe static extern int strcmp(sbyte* string1, sbyte* string2);
 
     [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [global::System.Security.SuppressUnmanagedCodeSecurity]
